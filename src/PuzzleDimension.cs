@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class PuzzleDimension : MonoBehaviour
+{
+    public int Dimension = 9;
+}
