@@ -30,7 +30,7 @@ public class FilledInPuzzleStack : MonoBehaviour
 
         TopButton = this.GetComponentInParent<Button>();
 
-        LinkedList<PuzzleCell> FilledInTiles = MyGrid.GetFilledIn();
+        LinkedList<PuzzleCell> FilledInTiles = GetStack();
         if (FilledInTiles.Count >= 1)
         {
             PuzzleCell FirstPuzzleCell = FilledInTiles.First.Value;
@@ -40,7 +40,7 @@ public class FilledInPuzzleStack : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        LinkedList<PuzzleCell> FilledInTiles = MyGrid.GetFilledIn();
+        LinkedList<PuzzleCell> FilledInTiles = GetStack();
 
         //redo stack if state change is detected
         if (FilledInTiles.Count >= 1
@@ -78,6 +78,11 @@ public class FilledInPuzzleStack : MonoBehaviour
             }
             MyStepCounter = MyGrid.StepCounter;
         }
+    }
+
+    protected virtual LinkedList<PuzzleCell> GetStack()
+    {
+        return MyGrid.GetFilledIn();
     }
 
     public void Restart()

@@ -41,6 +41,7 @@ public class VisualPuzzle3DTile : VisualPuzzleTileBase
         PVT.MyVG = this.MyVG;
         PVT.IsPencilTile = true;
 
+        this.PencilTxtBoxes = this.MyPencilTile.GetComponentsInChildren(typeof(TextMeshPro));
         this.MyPencilTile.SetActive(false);
 
         if (this.MyCell.CurrentValue == 0)
@@ -51,8 +52,6 @@ public class VisualPuzzle3DTile : VisualPuzzleTileBase
         {
             this.Playable = CanBePlayed.Locked;
         }
-
-        this.PencilTxtBoxes = this.MyPencilTile.GetComponentsInChildren(typeof(TextMeshPro));
     }
 
 
@@ -187,10 +186,11 @@ public class VisualPuzzle3DTile : VisualPuzzleTileBase
     {
         foreach (Component t in PencilTxtBoxes)
         {
-            GameObject.Destroy(((VisualTile3D)t).gameObject);
+            GameObject.Destroy(t.gameObject);
         }
 
         GameObject.DestroyImmediate(MyTile.gameObject);
+        GameObject.DestroyImmediate(MyPencilTile);
 
         base.DestroyYourself();
     }

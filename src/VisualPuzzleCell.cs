@@ -333,6 +333,7 @@ public class VisualPuzzleCell
       GameObject.Destroy(txt.gameObject);
     }
     GameObject.DestroyImmediate(MyTile.gameObject);
+    GameObject.DestroyImmediate(MyPencilTile.gameObject);
     Playable = CanBePlayed.Locked;
 
   }
