@@ -11,7 +11,7 @@ public static class Program
             return 1;
         }
         Host host = Host.Load(args[0]);
-        Console.WriteLine(host.Screen());
+        Print(host.Screen());
         string line;
         while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
         {
@@ -20,7 +20,7 @@ public static class Program
             {
                 if (host.Command(line))
                 {
-                    Console.WriteLine(host.Screen());
+                    Print(host.Screen());
                 }
             }
             catch (Exception e)
@@ -29,5 +29,13 @@ public static class Program
             }
         }
         return 0;
+    }
+
+    static void Print(string screen)
+    {
+        if (screen != "")
+        {
+            Console.WriteLine(screen);
+        }
     }
 }
