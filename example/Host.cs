@@ -207,14 +207,11 @@ public class Host
 
     void BuildTutorial()
     {
-        GameObject manager = Make("Tutorial", null, typeof(AudioSource));
-        manager.SetActive(false);
-        Tutorial = manager.AddComponent<VisualGrid_4_Square_AnimatedTutorial>();
+        Tutorial = Make("Tutorial", null, typeof(AudioSource), typeof(VisualGrid_4_Square_AnimatedTutorial)).GetComponent<VisualGrid_4_Square_AnimatedTutorial>();
         Tutorial.AnimationObjects = Stages(3);
         Tutorial.HomeScene = new SceneReference { path = "Scenes/Fancy Main Menu" };
         Tutorial.ReloadScene = new SceneReference { path = "Scenes/Tutorial 1" };
         Tutorial.NextScene = new SceneReference { path = "Scenes/Tutorial 2" };
-        manager.SetActive(true);
         for (int b = 1; b <= 2; b++)
         {
             GameObject button = Collidable(MakeUI("Button " + b, null, 50, 50, typeof(TutorialButtonBase)), 50, 50);
@@ -233,11 +230,8 @@ public class Host
 
     void BuildAbcd()
     {
-        GameObject manager = Make("ABCD Tutorial", null, typeof(AudioSource));
-        manager.SetActive(false);
-        Abcd = manager.AddComponent<VisualGrid_ABCD_Tutorial_1>();
+        Abcd = Make("ABCD Tutorial", null, typeof(AudioSource), typeof(VisualGrid_ABCD_Tutorial_1)).GetComponent<VisualGrid_ABCD_Tutorial_1>();
         Abcd.AnimationObjects = Stages(2);
-        manager.SetActive(true);
     }
 
     static GameObject[] Stages(int count)
@@ -254,12 +248,11 @@ public class Host
         bool ok = true;
         switch (w.Length == 0 ? "" : w[0])
         {
-            case "frames" when n.Length == 1 && n[0] >= 0:
+            case "frames" when n.Length == 1 && n[0] >= 1:
                 for (int f = 1; f < n[0]; f++)
                 {
                     PlayerLoop.Frame();
                 }
-                ok = n[0] > 0;
                 break;
             case "restart" when board && w.Length == 1:
                 Grid.Restart();
@@ -517,8 +510,7 @@ public class Host
         {
             for (int c = 1; c <= Dimension; c++)
             {
-                Transform h = TileAt(r, c).transform.Find("CellHighlight(Clone)");
-                if (h != null && h.GetComponent<Image>() != null)
+                if (Highlighted(TileAt(r, c).transform))
                 {
                     yield return "cell highlight " + r + "," + c;
                 }
@@ -543,12 +535,17 @@ public class Host
         }
         foreach (Transform b in Children(Numbers.transform))
         {
-            Transform h = b.Find("CellHighlight(Clone)");
-            if (b.localScale != Vector3.one || (h != null && h.GetComponent<Image>() != null))
+            if (b.localScale != Vector3.one || Highlighted(b))
             {
-                yield return b.name + " scale " + b.localScale + (h != null && h.GetComponent<Image>() != null ? " highlighted" : "");
+                yield return b.name + " scale " + b.localScale + (Highlighted(b) ? " highlighted" : "");
             }
         }
+    }
+
+    // Destroying a highlight's Image leaves its object behind, showing nothing
+    static bool Highlighted(Transform t)
+    {
+        return Children(t).Any(h => h.name == "CellHighlight(Clone)" && h.GetComponent<Image>() != null);
     }
 
     // The rows and columns of the tiles inside the points' bounds

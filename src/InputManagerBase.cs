@@ -272,8 +272,8 @@ public class InputManagerBase : MonoBehaviour
                 break;
             case (MouseMovementState.SwitchObjcts):
                 Debug.Log("Sending Mouse OUT AND MOUSE IN  " + MouseAt.CurrentObjectUnderPointer.name);
-                MouseAt.CurrentObjectUnderPointer.SendMessage(MouseFirstEntered, SendMessageOptions.DontRequireReceiver);
                 MouseAt.PreviousObjectUnderPointer.SendMessage(MouseFirstExited, SendMessageOptions.DontRequireReceiver);
+                MouseAt.CurrentObjectUnderPointer.SendMessage(MouseFirstEntered, SendMessageOptions.DontRequireReceiver);
                 break;
             case (MouseMovementState.Hold):
                 break;

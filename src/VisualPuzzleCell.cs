@@ -270,7 +270,7 @@ public class VisualPuzzleCell
     {
       if (MyTile.interactable)
       {
-        MyHighlight = GameObject.Instantiate(i, MyTile.GetComponent<Transform>());
+        MyHighlight = GameObject.Instantiate(i, (MyTile.gameObject.activeSelf ? MyTile : MyPencilTile).GetComponent<Transform>());
       }
     }
 
