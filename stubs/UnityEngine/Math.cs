@@ -59,12 +59,6 @@ namespace UnityEngine
         public static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
         internal static Vector3 Inverse(Vector3 a) { return new Vector3(1 / a.x, 1 / a.y, 1 / a.z); }
 
-        public static Vector3 Lerp(Vector3 a, Vector3 b, float t)
-        {
-            t = Mathf.Clamp01(t);
-            return a + (b - a) * t;
-        }
-
         public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
         public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
         public static Vector3 operator -(Vector3 a) { return new Vector3(-a.x, -a.y, -a.z); }
@@ -163,7 +157,6 @@ namespace UnityEngine
         }
 
         public static Quaternion Inverse(Quaternion q) { return U(SN.Quaternion.Inverse(q.N())); }
-        public static Quaternion Slerp(Quaternion a, Quaternion b, float t) { return U(SN.Quaternion.Slerp(a.N(), b.N(), Mathf.Clamp01(t))); }
 
         public static Quaternion operator *(Quaternion a, Quaternion b) { return U(a.N() * b.N()); }
         public static Vector3 operator *(Quaternion q, Vector3 v) { return Vector3.U(SN.Vector3.Transform(v.N(), q.N())); }
@@ -230,18 +223,7 @@ namespace UnityEngine
         public static float Sin(float f) { return MathF.Sin(f); }
         public static float Min(float a, float b) { return MathF.Min(a, b); }
         public static float Max(float a, float b) { return MathF.Max(a, b); }
-        public static float Clamp01(float f) { return Math.Clamp(f, 0f, 1f); }
         public static float Repeat(float t, float length) { return t - MathF.Floor(t / length) * length; }
         public static float PingPong(float t, float length) { return length - MathF.Abs(Repeat(t, length * 2) - length); }
-
-        public static float LerpAngle(float a, float b, float t)
-        {
-            float delta = Repeat(b - a, 360);
-            if (delta > 180)
-            {
-                delta -= 360;
-            }
-            return a + delta * Clamp01(t);
-        }
     }
 }
