@@ -24,7 +24,6 @@ namespace UnityEngine
         }
 
         public static Vector2 operator -(Vector2 a) { return new Vector2(-a.x, -a.y); }
-        public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
         public static bool operator ==(Vector2 a, Vector2 b) { return Distance(a, b) < 1e-5f; }
         public static bool operator !=(Vector2 a, Vector2 b) { return !(a == b); }
         public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
@@ -160,8 +159,6 @@ namespace UnityEngine
 
         public static Quaternion operator *(Quaternion a, Quaternion b) { return U(a.N() * b.N()); }
         public static Vector3 operator *(Quaternion q, Vector3 v) { return Vector3.U(SN.Vector3.Transform(v.N(), q.N())); }
-
-        public override string ToString() { return eulerAngles.ToString(); }
 
         SN.Quaternion N() { return new SN.Quaternion(x, y, z, w); }
         static Quaternion U(SN.Quaternion q) { return new Quaternion(q.X, q.Y, q.Z, q.W); }
