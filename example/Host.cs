@@ -202,7 +202,8 @@ public class Host
             icon.GetComponent<RotateIconClicked>().IamNumber = n;
             Dial.ContextIconPrefabs.Add(icon);
         }
-        Collidable(Make("PingPong", Dial.transform, typeof(TogglePingPong)), 1, 1);
+        // on the dial's x axis, beyond the ring, so no icon comes in front of it while the dial turns about x
+        Collidable(Make("PingPong", Dial.transform, typeof(TogglePingPong)), 1, 1).transform.localPosition = new Vector3(Dial.Distance + 2, 0, 0);
     }
 
     void BuildTutorial()

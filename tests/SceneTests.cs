@@ -42,6 +42,14 @@ public class SceneTests
         Assert.False(Play.Same(Quaternion.identity, dial.rotation));
         h.Do("frames " + (swing * 3 / 4));
         Assert.True(Play.Same(Quaternion.identity, dial.rotation));
+
+        // swung from part way to icon 3, icon 1 comes in front of the dial's centre; the toggle still takes the click
+        h.Do("icon 3", "frames 40", "pingpong", "frames 20");
+        Transform icon1 = dial.GetComponentsInChildren(typeof(RotateIconClicked)).Cast<RotateIconClicked>().Single(i => i.IamNumber == 1).transform;
+        Assert.True(icon1.position.z < -2.5f && Math.Abs(icon1.position.y) < 0.5f);
+        string log = h.Do("pingpong");
+        Assert.False(toggle.pingPong);
+        Assert.DoesNotContain("Rotate me", log);
     }
 
     [Theory]
