@@ -399,6 +399,7 @@ public class Host
         Input.mousePosition = target.transform.position;
         Input.PressMouseButton(0);
         PlayerLoop.Frame();
+        Input.ReleaseMouseButton(0);
     }
 
     // A tap: the touch begins and ends over the point, then the finger is gone

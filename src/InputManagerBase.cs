@@ -106,21 +106,21 @@ public class InputManagerBase : MonoBehaviour
             for (int i = 0; i <= MouseButtons; i++)
             {
                 MouseButtonState MyBS = MouseButtonStates[i];
-                if ((Input.GetMouseButtonDown(i) == false) && (MyBS.EVT == ButtonEventType.Up))
+                if ((Input.GetMouseButton(i) == false) && (MyBS.EVT == ButtonEventType.Up))
                 {   //button was not pressed before and is not pressed now
                     MyBS.EM.StateChange = false;
                 }
-                else if ((Input.GetMouseButtonDown(i) == true) && (MyBS.EVT == ButtonEventType.Up))
+                else if ((Input.GetMouseButton(i) == true) && (MyBS.EVT == ButtonEventType.Up))
                 {   //button was not pressed before and is pressed now
                     Debug.Log("INPUT MANAGER: Recieved mouse down");
                     MyBS.EVT = ButtonEventType.Down;
                     MyBS.EM.MetaUpdate();
                 }
-                else if ((Input.GetMouseButtonDown(i) == true) && (MyBS.EVT == ButtonEventType.Down))
+                else if ((Input.GetMouseButton(i) == true) && (MyBS.EVT == ButtonEventType.Down))
                 {   //button was pressed before and is pressed now
                     MyBS.EM.StateChange = false;
                 }
-                else if ((Input.GetMouseButtonDown(i) == false) && (MyBS.EVT == ButtonEventType.Down))
+                else if ((Input.GetMouseButton(i) == false) && (MyBS.EVT == ButtonEventType.Down))
                 {   //button was pressed before and is not pressed now
                     MyBS.EVT = ButtonEventType.Up;
                     MyBS.EM.MetaUpdate();
@@ -168,7 +168,7 @@ public class InputManagerBase : MonoBehaviour
                 }
             }
             //no more touches
-            else
+            else if (Input.mousePresent == false)
             {
                 MouseButtonState MyBS = MouseButtonStates[0];
                 ProcessMovement(new Vector2(0, 0), new Ray());
@@ -195,11 +195,12 @@ public class InputManagerBase : MonoBehaviour
         {
 
             //we moved in the world
-            if (Vector2.Distance(MouseAt.CurrentMouseScreenPos, -mousepaws) > MouseSensitivity)
+            if (Vector2.Distance(MouseAt.CurrentMouseScreenPos, mousepaws) > MouseSensitivity)
             {
                 MouseAt.PreviousMouseScreenPos = MouseAt.CurrentMouseScreenPos;
                 MouseAt.CurrentMouseScreenPos = mousepaws;
                 MouseAt.PreviousMouseEM = MouseAt.CurrentMouseEM;
+                MouseAt.CurrentMouseEM = new EventMeta();
                 MouseAt.CurrentMouseEM.MetaUpdate();
                 MouseAt.Ray = mouseRay;
 
@@ -240,6 +241,7 @@ public class InputManagerBase : MonoBehaviour
             {
                 MouseAt.PreviousMouseEM.StateChange = false;
                 MouseAt.CurrentMouseEM.StateChange = false;
+                MouseAt.MovementState = MouseMovementState.Hold;
             }
         }
         else

@@ -48,7 +48,7 @@ public class PlaceObjectsOnDial : MonoBehaviour
         int NumIcons = ContextIconPrefabs.Count;
         WayPoints = new Vector3[NumIcons];
 
-        float Degrees = 360/NumIcons;
+        float Degrees = 360.0f/NumIcons;
 
 
         //iterate
@@ -109,7 +109,7 @@ public class PlaceObjectsOnDial : MonoBehaviour
     {
         //The game object that was clicked is placed at the top.
         int NumGameObjects = ContextIconPrefabs.Count;
-        float Degrees = 360 / NumGameObjects;
+        float Degrees = 360.0f / NumGameObjects;
 
         transform.rotation = ZeroRotationTransform;
         transform.Rotate(Vector3.up, -(Degrees * clicked));
@@ -128,9 +128,15 @@ public class PlaceObjectsOnDial : MonoBehaviour
 
     public void RotateToZeroPingPong( bool pingpong)
     {
+        if (pingpong == false)
+        {
+            iTween.StopByName(gameObject, "PingPong");
+            return;
+        }
         int NumGameObjects = ContextIconPrefabs.Count;
-        float Degrees = 360 / NumGameObjects;
+        float Degrees = 360.0f / NumGameObjects;
         iTween.RotateTo(gameObject, iTween.Hash(
+                   "name", "PingPong",
                    "x", -(Degrees*5.0f),
                    "easetype", iTween.EaseType.linear,
                    "looptype", iTween.LoopType.pingPong,
@@ -140,7 +146,7 @@ public class PlaceObjectsOnDial : MonoBehaviour
     public void RotateToTop( int i)
     {
         int NumGameObjects = ContextIconPrefabs.Count;
-        float Degrees = 360 / NumGameObjects;
+        float Degrees = 360.0f / NumGameObjects;
         iTween.RotateTo(gameObject, iTween.Hash(
                    "x", -(Degrees * i),
                    "easetype", iTween.EaseType.linear,

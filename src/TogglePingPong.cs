@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class TogglePingPong : MonoBehaviour
 {
-    public bool pingPong = true;
+    public bool pingPong = false;
     // Start is called before the first frame update
     void Start()
     {

@@ -113,7 +113,7 @@ public class TutorialButtonBase : MonoBehaviour
     {
         if(PulsingEnable)
         {
-            iTween.StopByName(HighlightTweenName);
+            iTween.StopByName(gameObject, HighlightTweenName);
             GetComponent<RectTransform>().localScale = Original_Scale;
         }
     }

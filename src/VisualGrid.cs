@@ -95,7 +95,7 @@ public class VisualGrid : MonoBehaviour
         Vector3 pos = new Vector3
         {
 
-          x = TileSpacing + (aTile.rect.width + TileSpacing) * j,
+          x = frameSlot.transform.position.x + TileSpacing + (aTile.rect.width + TileSpacing) * j,
           y = frameSlot.transform.position.y + frameSlot.rect.height + TileSpacing - (aTile.rect.height + TileSpacing) * i,
           z = 0
         };
@@ -142,6 +142,12 @@ public class VisualGrid : MonoBehaviour
       {
         VisualGameGrid[i][j].DestroyYourself();
       }
+    }
+
+    // the region outlines are built again by Start
+    foreach (Component outline in GridFrameOfReference.GetComponentsInChildren(typeof(UnityEngine.UI.Extensions.UILineRenderer)))
+    {
+      Destroy(outline.gameObject);
     }
   }
 
@@ -222,7 +228,7 @@ public class VisualGrid : MonoBehaviour
     if (CurrentContextObject != null)
     {
       DeflateObject(CurrentContextObject);
-      Destroy(ContextHighlight);
+      Destroy(ContextHighlight.gameObject);
       ContextHighlight = null;
     }
     if (CurrentContextObject != obj)

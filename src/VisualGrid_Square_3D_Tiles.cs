@@ -118,7 +118,7 @@ public class VisualGrid_Square_3D_Tiles : VisualGridBase
 
                 // Calculate the new tiles position
                 Vector3 v;
-                v.x = TileSpacing + ((RT.rect.width + (TileSpacing)) * j);
+                v.x = FrameOfReferenceColliderBox.position.x + TileSpacing + ((RT.rect.width + (TileSpacing)) * j);
                 v.y = (FrameOfReferenceColliderBox.position.y +
                                     FrameOfReferenceColliderBox.rect.height +
                                         TileSpacing - ((RT.rect.height + TileSpacing) * i));
@@ -168,6 +168,12 @@ public class VisualGrid_Square_3D_Tiles : VisualGridBase
             {
                 this.VisualGameGrid[i][j].DestroyYourself();
             }
+        }
+
+        // the board lines and region outlines are built again by Initalize
+        foreach (Component line in GridFrameOfReference.GetComponentsInChildren(typeof(LineRenderer)))
+        {
+            Destroy(line.gameObject);
         }
     }
 

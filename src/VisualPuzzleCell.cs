@@ -95,6 +95,7 @@ public class VisualPuzzleCell
   {
     this.DisplayImages = Images;
     ImageTile = true;
+    ShowTheRightTile();
   }
 
   private void ShowTheRightTile()
@@ -316,7 +317,7 @@ public class VisualPuzzleCell
   {
     if (MyHighlight != null)
     {
-      GameObject.Destroy(MyHighlight);
+      GameObject.Destroy(MyHighlight.gameObject);
       MyHighlight = null;
     }
 

@@ -3,16 +3,12 @@
 // target object; its Update advances by Time.deltaTime and writes the object's transform.
 using System;
 using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 
 public class iTween : MonoBehaviour
 {
     public enum EaseType { linear, easeInOutBack, easeOutBack, easeInElastic }
     public enum LoopType { none, loop, pingPong }
-
-    // Every tween still running, so StopByName can find it
-    static readonly List<iTween> Live = new List<iTween>();
 
     string kind;            // move, look, rotate, scale or punch
     bool addScale;          // ScaleAdd rather than ScaleTo
@@ -58,12 +54,12 @@ public class iTween : MonoBehaviour
         return count;
     }
 
-    // Stops every running tween given this "name"
-    public static void StopByName(string name)
+    // Stops the object's running tweens given this "name"
+    public static void StopByName(GameObject target, string name)
     {
-        foreach (iTween tween in Live.ToArray())
+        foreach (iTween tween in target.GetComponents<iTween>())
         {
-            if (tween.tweenName == name)
+            if (tween.tweenName == name && !tween.done)
             {
                 tween.Stop();
             }
@@ -87,7 +83,6 @@ public class iTween : MonoBehaviour
         tween.duration = tween.GetFloat("time", 1f);
         tween.easeType = tween.args["easetype"] is EaseType ease ? ease : EaseType.linear;
         tween.loopType = tween.args["looptype"] is LoopType loop ? loop : LoopType.none;
-        Live.Add(tween);
         return tween;
     }
 
@@ -190,14 +185,12 @@ public class iTween : MonoBehaviour
     void Stop()
     {
         done = true;
-        Live.Remove(this);
         Destroy(this);
     }
 
     void OnDestroy()
     {
         done = true;
-        Live.Remove(this);
     }
 
     Vector3 RotateTarget()

@@ -59,6 +59,7 @@ public class Board2DTests
         h.Do("hover");
         Assert.Empty(h.ScreenLines("cell highlight"));
         Assert.Empty(h.Outlines());
+        Assert.Null(h.TileAt(cell.X, cell.Y).transform.Find("CellHighlight(Clone)"));
         h.Do("number " + h.Fit(cell), "tile " + Play.At(cell), hover, "hover", hover);
         Assert.Equal(new[] { mark }, h.ScreenLines("cell highlight"));
     }

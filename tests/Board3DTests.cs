@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -91,5 +92,31 @@ public class Board3DTests
         // moving straight from one tile to the next keeps the outlines of the regions they share
         h.Do("hover 1 1", "hover 1 2");
         Assert.Equal(h.OutlinesOf(h.Grid.GetCellAt(1, 2)), h.Outlines());
+
+        // a button held over a tile for several frames is reported down until it is released
+        PuzzleCell given = h.Given();
+        ButtonEvents seen = h.TileAt(given.X, given.Y).AddComponent<ButtonEvents>();
+        h.Do("hover " + Play.At(given));
+        Input.PressMouseButton(0);
+        h.Do("frames 3");
+        Assert.Equal(new[] { ButtonEventType.Down }, seen.Events);
+        Input.ReleaseMouseButton(0);
+        h.Do("frames 1");
+        Assert.Equal(new[] { ButtonEventType.Down, ButtonEventType.Up }, seen.Events);
+
+        // on a machine that takes touch as well, the mouse with no touches still reaches the tile under it
+        Input.touchSupported = true;
+        h.Do("hover " + Play.At(a), "frames 3");
+        Assert.Equal(h.OutlinesOf(a), h.Outlines());
+    }
+
+    class ButtonEvents : MonoBehaviour
+    {
+        public List<ButtonEventType> Events = new List<ButtonEventType>();
+
+        public void SCIMouseButton(MouseButtonState BS)
+        {
+            Events.Add(BS.EVT);
+        }
     }
 }

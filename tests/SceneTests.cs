@@ -36,12 +36,20 @@ public class SceneTests
         Transform dial = h.Dial.transform;
         TogglePingPong toggle = dial.Find("PingPong").GetComponent<TogglePingPong>();
         int swing = (int)Math.Round(3 * h.Dial.MoveTime / Time.deltaTime);
-        Assert.True(toggle.pingPong);
-        h.Do("pingpong", "frames " + (swing / 4 - 1));
         Assert.False(toggle.pingPong);
+        h.Do("pingpong", "frames " + (swing / 4 - 1));
+        Assert.True(toggle.pingPong);
         Assert.False(Play.Same(Quaternion.identity, dial.rotation));
         h.Do("frames " + (swing * 3 / 4));
         Assert.True(Play.Same(Quaternion.identity, dial.rotation));
+
+        // the next click stops the swing where it is
+        h.Do("frames 10", "pingpong");
+        Quaternion stopped = dial.rotation;
+        h.Do("frames 10");
+        Assert.False(toggle.pingPong);
+        Assert.False(Play.Same(Quaternion.identity, stopped));
+        Assert.True(Play.Same(stopped, dial.rotation));
 
         // swung from part way to icon 3, icon 1 comes in front of the dial's centre; the toggle still takes the click
         h.Do("icon 3", "frames 40", "pingpong", "frames 20");

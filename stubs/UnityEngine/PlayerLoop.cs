@@ -32,6 +32,7 @@ namespace UnityEngine
             Input.touchSupported = false;
             Input.mousePosition = Vector3.zero;
             Input.touches = new Touch[0];
+            Array.Clear(Input.buttonsHeld);
             loading = true;
         }
 
@@ -198,7 +199,8 @@ namespace UnityEngine
         public static bool touchSupported;
         public static Vector3 mousePosition;
         public static Touch[] touches = new Touch[0];
-        internal static readonly bool[] buttonsDown = new bool[7];
+        internal static readonly bool[] buttonsDown = new bool[7];   // pressed this frame
+        internal static readonly bool[] buttonsHeld = new bool[7];
 
         public static int touchCount { get { return touches.Length; } }
 
@@ -212,9 +214,21 @@ namespace UnityEngine
             return buttonsDown[button];
         }
 
+        public static bool GetMouseButton(int button)
+        {
+            return buttonsHeld[button];
+        }
+
+        // The button goes down on the next frame and is held until released
         public static void PressMouseButton(int button)
         {
             buttonsDown[button] = true;
+            buttonsHeld[button] = true;
+        }
+
+        public static void ReleaseMouseButton(int button)
+        {
+            buttonsHeld[button] = false;
         }
     }
 
