@@ -68,9 +68,7 @@ public class PlaceObjectsOnDial : MonoBehaviour
             NewRingObject.OritinalPosition = MyObject.transform.position;
             RingArray.Add(NewRingObject);
 
-            Vector3 NewWayPoint = new Vector3();
-            NewWayPoint = MyObject.transform.position;
-            WayPoints[i] = NewWayPoint;
+            WayPoints[i] = MyObject.transform.position;
         }
         ZeroRotationTransform = transform.rotation;
 

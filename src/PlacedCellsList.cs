@@ -32,8 +32,6 @@ public class PlacedCellsList : LinkedList<PuzzleCell>
             Debug.Log("this is really fucked up I placed a 0 on the filled in list " + PlacedTokensCount[aNewCell.CurrentValue] 
                 + " " + aNewCell.CurrentValue + "s");
         }
-        int TCount = PlacedTokensCount[aNewCell.CurrentValue];
-        int MaxPlaced = Camera.main.GetComponent<PuzzleDimension>().Dimension;
     }
 
     //pushes a cell into the list at a random spot to test my stuff

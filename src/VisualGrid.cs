@@ -89,9 +89,6 @@ public class VisualGrid : MonoBehaviour
         aTile.anchoredPosition = new Vector2(.5f, .5f);
         aPTile.anchoredPosition = new Vector2(.5f, .5f);
 
-
-        Transform TileTransform = Tile.GetComponent<Transform>();
-        Transform PencilTileTransform = PencilTile.GetComponent<Transform>();
         Vector3 pos = new Vector3
         {
 

@@ -211,12 +211,10 @@ public class VisualGrid_4_MixLnZ_Square_3D_Tiles : VisualGrid_Square_3D_Tiles
     public void BuildIrregularRegion3Points()
     {
         VisualPuzzle3DTile t13 = VisualGameGrid[2][1];
-        VisualPuzzle3DTile t14 = VisualGameGrid[3][1];
         VisualPuzzle3DTile t24 = VisualGameGrid[4][1];
         VisualPuzzle3DTile t34 = VisualGameGrid[4][2];
 
         RectTransform t13RT = t13.MyTile.GetComponent<RectTransform>();
-        RectTransform t14RT = t14.MyTile.GetComponent<RectTransform>();
         RectTransform t24RT = t24.MyTile.GetComponent<RectTransform>();
         RectTransform t34RT = t34.MyTile.GetComponent<RectTransform>();
 

@@ -113,9 +113,6 @@ public class VisualGrid_Square_3D_Tiles : VisualGridBase
                 PRT.anchoredPosition = new Vector2(.5f, .5f);
 
 
-                Transform TRAN = VT.GetComponent<Transform>();
-                Transform tran = PT.GetComponent<Transform>();
-
                 // Calculate the new tiles position
                 Vector3 v;
                 v.x = FrameOfReferenceColliderBox.position.x + TileSpacing + ((RT.rect.width + (TileSpacing)) * j);
@@ -316,7 +313,7 @@ public class VisualGrid_Square_3D_Tiles : VisualGridBase
                 }
                 else
                 {
-                    PC.SetCurrentValue((int)this.CurrentNumberSelectionContext);
+                    PC.SetCurrentValue(this.CurrentNumberSelectionContext);
                 }
 
             }

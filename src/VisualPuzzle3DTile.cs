@@ -57,9 +57,6 @@ public class VisualPuzzle3DTile : VisualPuzzleTileBase
 
     public override void ShowTheRightTile()
     {
-        VisualTile3D VT = this.MyTile.GetComponent<VisualTile3D>();
-        VisualTile3D PVT = this.MyPencilTile.GetComponent<VisualTile3D>();
-
         switch (CurrentState)
         {
             case VisualState.UserEntered:

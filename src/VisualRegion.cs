@@ -140,10 +140,7 @@ public class VisualRegion
 
         }
 
-        VisualPuzzleCell AVisualPuzzleCell = MyVisualCells.First.Value;
-        MyOrientation = (AVisualPuzzleCell).MyTile.GetComponent<RectTransform>();
-        float width = MyOrientation.rect.width;
-        float height = MyOrientation.rect.height;
+        MyOrientation = MyVisualCells.First.Value.MyTile.GetComponent<RectTransform>();
 
         RegionLeft += (MyOrientation.rect.width + TileSpacing) / 2;
         RegionBottom += (MyOrientation.rect.height + TileSpacing) / 2;
