@@ -94,9 +94,9 @@ public class FilledInPuzzleStack : MonoBehaviour
 
     void ResetStack()
     {
-        foreach (DebugVisualPuzzleCell GameObject in DebugVisualFilledInPuzzleStack)
+        foreach (DebugVisualPuzzleCell DebugCell in DebugVisualFilledInPuzzleStack)
         {
-            GameObject.DestroyYourself();
+            DebugCell.DestroyYourself();
         }
         DebugVisualFilledInPuzzleStack.Clear();
     }

@@ -5,7 +5,7 @@ public class RingObject
 {
     public GameObject Obj;
     public float OriginalAngle;
-    public Vector3 OritinalPosition = Vector3.zero;
+    public Vector3 OriginalPosition = Vector3.zero;
 }
 
 public class PlaceObjectsOnDial : MonoBehaviour
@@ -65,7 +65,7 @@ public class PlaceObjectsOnDial : MonoBehaviour
             RingObject NewRingObject = new RingObject();
             NewRingObject.Obj = MyObject;
             NewRingObject.OriginalAngle = Degrees * i;
-            NewRingObject.OritinalPosition = MyObject.transform.position;
+            NewRingObject.OriginalPosition = MyObject.transform.position;
             RingArray.Add(NewRingObject);
 
             WayPoints[i] = MyObject.transform.position;

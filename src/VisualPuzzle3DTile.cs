@@ -99,24 +99,24 @@ public class VisualPuzzle3DTile : VisualPuzzleTileBase
         {
             int TxtBox = Convert.ToInt16(txtbx.name);
 
-            int POssibleValues = 0;
+            int PossibleValue = 0;
             try
             {
-                POssibleValues = (int)this.PencilValues[TxtBox];
+                PossibleValue = (int)this.PencilValues[TxtBox];
             }
             catch
             {
-                POssibleValues = 0;
+                PossibleValue = 0;
             }
 
-            if (POssibleValues == 0)
+            if (PossibleValue == 0)
             {
                 txtbx.text = " ";
             }
             else
             {
-                txtbx.text = POssibleValues.ToString();
-                SetPencilCollisionColor(txtbx, this.MyCell.CheckAllRegionsForThisVal(POssibleValues));
+                txtbx.text = PossibleValue.ToString();
+                SetPencilCollisionColor(txtbx, this.MyCell.CheckAllRegionsForThisVal(PossibleValue));
             }
         }
     }
