@@ -77,7 +77,7 @@ public class Board3DTests
     public void MouseAndTouchReachTheTilesThroughTheInputManager()
     {
         Host h = Play.Load("tiles9");
-        PuzzleCell a = h.Blank(), b = h.Cells().Last(c => c.CurrentValue == 0);
+        PuzzleCell a = h.Blank(), b = h.Cells().Last(c => c.CurrentValue == 0), given = h.Given();
         Assert.Contains("Sending Mouse into", h.Do("hover " + Play.At(a)));
         Assert.Equal(h.OutlinesOf(a), h.Outlines());
         Assert.Contains("Sending Mouse OUT", h.Do("hover"));
@@ -94,7 +94,6 @@ public class Board3DTests
         Assert.Equal(h.OutlinesOf(h.Grid.GetCellAt(1, 2)), h.Outlines());
 
         // a button held over a tile for several frames is reported down until it is released
-        PuzzleCell given = h.Given();
         ButtonEvents seen = h.TileAt(given.X, given.Y).AddComponent<ButtonEvents>();
         h.Do("hover " + Play.At(given));
         Input.PressMouseButton(0);
